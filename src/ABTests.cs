@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Facebook.Unity;
+using Newtonsoft.Json;
 using Random = UnityEngine.Random;
 
 /// <summary>
@@ -24,6 +25,8 @@ public class ABTests_BoosterCooldown : ABTests_Data_Item { public bool enabled; 
     public override void ForceToNew () { if (reset_booster_low_cooldown == null) { ABTests.reset_booster_cooldown_enabled = false; return; } ABTests.reset_booster_cooldown_name = "reset_booster_low_cooldown"; ABTests.reset_booster_cooldown_time_in_sec = reset_booster_low_cooldown.reset_booster_cooldown_in_seconds; FB.LogAppEvent ("JoinPanel_ABTtest", null, new Dictionary<string, object> { { "ab_test_reset_booster_cooldown", ABTests.reset_booster_cooldown_name }, });
     }
 }
+[Serializable]
+public class ABTests_BoosterCooldownData { public float cohort; public float reset_booster_cooldown_in_seconds; }
 [Serializable]
 public class ABTests_BoostersRedesignData { public float cohort; public int boosters_design; }
 [Serializable]
@@ -228,3 +231,35 @@ public class ABTests_PlantingTimerSkip : ABTests_Data_Item {
 }
 [Serializable]
 public class ABTests_ShopData { public float cohort; public int shop_type; }
+[Serializable]
+public class ABTests_Banner : ABTests_Data_Item { public bool enabled; public bool default_banner; }
+[Serializable]
+public class ABTests_BackgroundAnimation : ABTests_Data_Item { public bool enabled; public bool default_background_animation; }
+
+/// <summary>
+/// The live A/B test values that the game reads: each test's on/off flag, the name of the variant
+/// drawn, and the value that variant (or the default) gives.
+/// </summary>
+public static class ABTests
+{
+    public static bool game_balancing_enabled, game_banner_enabled, game_header_enabled, highlightLongPress_enabled, offline_earnings_enabled, planting_timer_skip_enabled, tutorial_enabled, reset_booster_cooldown_enabled, mysterious_package_enabled, background_animation_enabled, boosters_redesign_enabled, planter_color_picker_enabled, test_group_enabled, shop_enabled, daily_rewards_enabled;
+    public static string game_balancing_name, game_header_name, highlightLongPress_name, offline_earnings_name, planting_timer_skip_name, tutorial_name, reset_booster_cooldown_name, mysterious_package_name, boosters_redesign_name, planter_color_picker_name, test_group_name, shop_name, daily_rewards_name;
+    /// <summary>
+    /// Every upgrade price is multiplied by this; 1 leaves prices as they are.
+    /// </summary>
+    public static float game_balancing_upgrades_prices_multiplyer = 1f;
+    public static float planting_timer_skip_multiplyer, reset_booster_cooldown_time_in_sec, mysterious_package_cooldown;
+    public static bool game_banner_active, highlightLongPress_active, background_animation_active, planter_color_picker_active;
+    public static int game_header_type, offline_earnings_type, tutorial_type, boosters_redesign_type, test_group_type, shop_type, daily_rewards_type;
+
+    /// <summary>
+    /// Starts the A/B tests from the remote config: switched-off tests take their defaults, then
+    /// the player is put into the cohorts.
+    /// </summary>
+    public static void Init(string json)
+    {
+        ABTests_Data data = JsonConvert.DeserializeObject<ABTests_Data>(json);
+        data.UpdateDefaults();
+        data.RandomizeTracking();
+    }
+}
