@@ -47,13 +47,13 @@ public class PlantData
         {
             // Both special locations price earnings as if at list position 4 (multiplier 5).
             // Example: level 2 gives round(5^1.05 * 2^1.05), about 11.
-            return Math.Round(Math.Pow(5f, 1.05f) * Math.Pow((double)checkLevel, 1.05f));
+            return Math.Round(Math.Pow(5f, 1.05f) * Math.Pow(checkLevel, 1.05f));
         }
         else if (checkIndex == -2)
         {
-            return Math.Round(Math.Pow(5f, 1.05f) * Math.Pow((double)checkLevel, 1.05f));
+            return Math.Round(Math.Pow(5f, 1.05f) * Math.Pow(checkLevel, 1.05f));
         }
-        return Math.Round(Math.Pow((double)(checkIndex + 1), 1.05f) * Math.Pow((double)checkLevel, 1.05f));
+        return Math.Round(Math.Pow(checkIndex + 1, 1.05f) * Math.Pow(checkLevel, 1.05f));
     }
 
     public static double GetPrice(int checkIndex, int checkLevel)
